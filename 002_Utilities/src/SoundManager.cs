@@ -25,7 +25,7 @@ public class SoundManager : MonoBehaviour {
         stopNormalSound("running", 0);
     }
 
-    public void playNormalSound(string key, float delay)
+    public void playNormalSound(string key, float delay = 0)
     {
         // key names a child of this object, and its AudioSource plays after delay seconds.
         GameObject go = transform.FindChild(key).gameObject;

@@ -1,0 +1,5 @@
+public class LeaderboarRewardBO
+{
+    public int position;
+    public int coins;
+}
