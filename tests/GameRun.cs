@@ -2,7 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,9 +20,12 @@ public sealed class GameRun : IDisposable
 {
     IDisposable server;
     string prefs;
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter log = new StringWriter();
 
     public GameRun(bool withServer = true)
     {
+        Console.SetOut(log);
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         Port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -32,9 +39,31 @@ public sealed class GameRun : IDisposable
 
     public int Port { get; private set; }
 
-    public void StartServer()
+    public void StartServer(double daySeconds = 86400)
     {
-        server = GameServerHost.Start(Port);
+        server = GameServerHost.Start(Port, daySeconds, null);
+    }
+
+    /// <summary>
+    /// Everything the game and the stand-ins printed.
+    /// </summary>
+    public string Log
+    {
+        get { return log.ToString(); }
+    }
+
+    /// <summary>
+    /// Asks the server directly, as another client would: the reply's data.
+    /// </summary>
+    public JToken Ask(string page, object callParams)
+    {
+        JObject body = new JObject(new JProperty("call_params", JObject.FromObject(callParams)));
+        body["call_params"]["PageName"] = page;
+        using (HttpClient http = new HttpClient())
+        {
+            HttpResponseMessage reply = http.PostAsync("http://127.0.0.1:" + Port + "/" + page, new StringContent(body.ToString(), Encoding.UTF8, "application/json")).Result;
+            return JObject.Parse(reply.Content.ReadAsStringAsync().Result)["data"];
+        }
     }
 
     public void StopServer()
@@ -106,6 +135,19 @@ public sealed class GameRun : IDisposable
         return go == null ? null : go.GetComponent<TextMesh>().text;
     }
 
+    /// <summary>
+    /// The text of that object, on screen or not.
+    /// </summary>
+    public string Label(string name)
+    {
+        return EngineHost.Objects.First(o => o.name == name && o.GetComponent<TextMesh>() != null).GetComponent<TextMesh>().text;
+    }
+
+    public GameObject Object(string name)
+    {
+        return EngineHost.Objects.First(o => o.name == name);
+    }
+
     public bool IsVisible(string name)
     {
         return EngineHost.Objects.Any(o => o.name == name && SceneKit.IsVisible(o));
@@ -124,6 +166,9 @@ public sealed class GameRun : IDisposable
     public void Dispose()
     {
         EngineHost.Reset();
+        Console.SetOut(console);
+        Environment.SetEnvironmentVariable("SLOTS_FB_USER", null);
+        Environment.SetEnvironmentVariable("SLOTS_FB_GRAPH", null);
         if (server != null)
         {
             server.Dispose();
@@ -156,5 +201,47 @@ public sealed class GameRun : IDisposable
         SwitchScreenScript.Target = "MainMenu";
         GangWarSlotsUIRoot.IsUsingFightersList = false;
         typeof(GangWarSlots_TutorialUI).GetProperty("IsTutorialActive").GetSetMethod(true).Invoke(null, new object[] { false });
+    }
+}
+
+/// <summary>
+/// Ways through the game that several tests take.
+/// </summary>
+public static class Flows
+{
+    public const string TutorialsDone = "{\"GameTutorialShown\":1,\"StoreTutorialShown\":1}";
+
+    /// <summary>
+    /// From the menu: Play opens the store once the character screen is in, Fight starts the match.
+    /// </summary>
+    public static void StartMatch(this GameRun game)
+    {
+        game.Run(2f);
+        game.Click("Play");
+        game.Click("Fight");
+        game.RunUntil(() => Application.loadedLevelName == "SlotsGameplay" && GameRun.Find<SlotsGameplayScript>() != null);
+        game.Run(0.5f);
+    }
+
+    /// <summary>
+    /// Bowls every ball as soon as the spin button takes taps, until the match is over.
+    /// </summary>
+    public static void PlayMatch(this GameRun game, Func<bool> over)
+    {
+        game.RunUntil(() =>
+        {
+            if (!over())
+            {
+                Program.Click("Spin");
+                EngineHost.Run(0.5f);
+            }
+            return over();
+        }, 200);
+    }
+
+    public static void PlayToResult(this GameRun game)
+    {
+        game.PlayMatch(() => game.IsVisible("Continue"));
+        game.Run(1f);
     }
 }

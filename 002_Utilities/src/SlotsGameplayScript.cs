@@ -113,7 +113,7 @@ public class SlotsGameplayScript : MonoBehaviour {
             }
             GPC.isGameOver = true;
             btnSpin.collider.enabled = false;
-            uKilled = userKilled;
+            uKilled = userKilled == GPC.User.Local ? GPC.User.Opponent : GPC.User.Local;
             if (!PreferenceManager.getGameTutorialShowin())
             {
                 Invoke("showTutorialComplete", 2.5f);
