@@ -67,6 +67,9 @@ public class MatchTests : IDisposable
         Assert.Equal(player.TotalScore.ToString("000"), game.Text("PlayerScore100") + game.Text("PlayerScore10") + game.Text("PlayerScore1"));
         Assert.Equal(0, Match.opponenetSpinner.TotalScore);
         Assert.Contains("SWITCH", game.Log);
+        SoundManager.Instance.playattackSound("NoSuchAttack", 0f);
+        SoundManager.Instance.playNormalSound("nosuchsound");
+        SoundManager.Instance.stopNormalSound("nosuchsound", 0f);
         game.NoExceptions();
     }
 
@@ -154,6 +157,8 @@ public class MatchTests : IDisposable
         Assert.Contains("purchaseProduct(coins_100): not paid", game.Log);
         Assert.Equal("100 COINS", game.Text("PackCoins1"));
         Assert.True(GPC.inAppShowing);
+        game.Click("OfferBuy");
+        Assert.Equal(2, GAEventLogger.OneTimeOfferFlow.Split("IAPStore").Length - 1);
 
         game.Click("OfferClose");
         Assert.NotNull(game.Text("OfferWarningText"));
@@ -184,6 +189,7 @@ public class MatchTests : IDisposable
         game.Run(1f);
 
         Assert.Contains(":Spin4:", GAEventLogger.GameplayTutorialFlow);
+        Assert.Contains(":EnemyAttack:", GAEventLogger.GameplayTutorialFlow);
         Assert.NotNull(game.Text("WinDialogText"));
         Assert.True(PreferenceManager.getGameTutorialShowin());
         game.NoExceptions();
@@ -248,6 +254,24 @@ public class MatchTests : IDisposable
         Assert.True(GPC.isGameOver);
         game.RunUntil(() => game.IsVisible("Continue"));
         Assert.NotNull(game.Text("WinDialogText"));
+        game.NoExceptions();
+    }
+
+    [Fact]
+    public void AKillOnTheLastBallEndsTheMatchOnceWithTheKillsResult()
+    {
+        game.Launch("last-ball", Flows.TutorialsDone);
+        game.StartMatch();
+        game.PlayMatch(() => game.Text("BallsLeft") == "1");
+        game.RunUntil(() => game.Object("Spin").GetComponent<Collider>().enabled);
+        game.Click("Spin", 0.1f);
+        Match.playerSpinner.playerConfidenceBar.deductHp(1000);
+
+        game.RunUntil(() => game.IsVisible("Continue"));
+        game.Run(5f);
+        Assert.NotNull(game.Text("LoseDialogText"));
+        Assert.Null(game.Text("WinDialogText"));
+        Assert.Equal(1, GPC.PlayCount);
         game.NoExceptions();
     }
 }

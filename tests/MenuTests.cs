@@ -66,6 +66,7 @@ public class MenuTests : IDisposable
         game.Run(2f);
         game.Click("Play");
         Assert.Equal("Chainsaw", game.Text("ItemName1"));
+        Assert.Equal("tab_attack_down", game.Object("AttackTab").GetComponent<tk2dSprite>().CurrentSpriteName);
         Assert.Equal("Choose an item to buy or equip", game.Text("TutorialMessage"));
 
         game.Click("StoreItem1");
@@ -122,7 +123,7 @@ public class MenuTests : IDisposable
         Assert.Equal("Character_01", Constants.SelectedCharacter);
         Assert.Equal("Selected", game.Text("Price1"));
         game.Click("CharRight");
-        Assert.Equal("Professor", game.Text("CharName1"));
+        Assert.Equal(new[] { "Professor", "800" }, new[] { game.Text("CharName1"), game.Text("Price1") });
         game.NoExceptions();
     }
 

@@ -32,6 +32,8 @@ public class OnlineTests : IDisposable
         game.Launch("first", Flows.TutorialsDone);
         game.Click("FightOnline");
         game.Click("Register");
+        Assert.Equal("1 PARTICIPANTS", game.Text("PvpParticipants"));
+        game.NoExceptions();
 
         game.Launch("second", Flows.TutorialsDone);
         game.Click("FightOnline");
@@ -46,6 +48,14 @@ public class OnlineTests : IDisposable
         Assert.Equal("Gang 1", Constants.Opponent_Data.objGang.name);
         Assert.Equal("Character_01", GameRun.Find<SlotsGameplayScript>().opponenetSpinner.Character.CharacterId);
         Assert.Equal(12, GameRun.Find<SlotsGameplayScript>().opponenetSpinner.Character.ItemsList.Count);
+
+        game.PlayToResult();
+        game.StopServer();
+        game.Click("Continue");
+        game.RunUntil(() => Application.loadedLevelName == "MainMenu");
+        game.Run(1f);
+        Assert.NotNull(game.Text("LeaderboardParticipants"));
+        Assert.False(game.IsVisible("LoadingPanel"));
         game.NoExceptions();
     }
 
@@ -61,13 +71,19 @@ public class OnlineTests : IDisposable
         File.WriteAllText(graph, "{\"id\":\"fb-me\",\"first_name\":\"Ann\",\"friends\":{\"data\":[{\"id\":\"fb-friend\",\"first_name\":\"Bo\",\"installed\":true," +
             "\"picture\":{\"data\":{\"url\":\"bo.png\"}}}]},\"invitable_friends\":{\"data\":[{\"id\":\"token-cy\",\"first_name\":\"Cy\",\"picture\":{\"data\":{\"url\":\"cy.png\"}}}]}}");
         Environment.SetEnvironmentVariable("SLOTS_FB_USER", "fb-me");
-        Environment.SetEnvironmentVariable("SLOTS_FB_GRAPH", graph);
+        Environment.SetEnvironmentVariable("SLOTS_FB_GRAPH", graph + ".missing");
         game.Launch("me", Flows.TutorialsDone);
         game.Click("FBFriends");
+        Assert.NotNull(game.Text("ErrorMessage"));
+        Assert.False(game.IsVisible("LoadingPanel"));
+        Environment.SetEnvironmentVariable("SLOTS_FB_GRAPH", graph);
+        game.Click("ErrorRetry");
+        Assert.NotNull(game.Text("GangName"));
+        Assert.False(game.IsVisible("LoadingPanel"));
         game.Click("Register");
 
         Assert.Equal("Ann", Constants.FBusername);
-        Assert.True(game.IsVisible("Fight Gang 1"));
+        Assert.Single(EngineHost.Objects, o => o.name == "Fight Gang 1");
         Assert.True(game.IsVisible("Invite Cy"));
         Assert.Equal("cy.png", game.Object("Invite Cy").transform.FindChild("FighterCharacter").GetComponent<tk2dSprite>().CurrentSpriteName);
         game.NoExceptions();
@@ -164,6 +180,12 @@ public class OnlineTests : IDisposable
         Assert.Equal(new[] { "Australia", "20" }, new[] { Text("Bar6", "Self", "Label2"), Text("Bar6", "Self", "KillVal") });
         Assert.Equal("Ireland", Text("Bar3", "Other", "Label"));
         Assert.Equal("1 MINUTES REMAINING.", view.transform.FindChild("LeaderboardTimer").GetComponent<TextMesh>().text);
+
+        board.listTopCountriesList.RemoveRange(3, 11);
+        Constants.CachedServerData_GangBO.CountryID = 13;
+        view.SetupLeaderboard(board, 60, board.WeeklyRewardLeaderBoard, 2, new List<LeaderBoardNewsBo>());
+        Assert.Equal("Scotland", Text("Bar2", "Self", "Label2"));
+        Assert.True(view.transform.FindChild("WeeklyRewards").gameObject.activeSelf);
         game.NoExceptions();
     }
 }

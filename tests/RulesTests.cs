@@ -242,13 +242,14 @@ public class RulesTests : IDisposable
     }
 
     [Fact]
-    public void TheRandomFixedResultIsOneOfThreeTables()
+    public void TheRandomFixedResultDrawsEachOfItsFourTables()
     {
-        for (int i = 0; i < 30; i++)
+        HashSet<string[,]> drawn = new HashSet<string[,]>();
+        for (int i = 0; i < 200; i++)
         {
-            string[,] table = TutorialConstant.getRandomFixedResult();
-            Assert.True(table == TutorialConstant.SURPRISESIX || table == TutorialConstant.SIMPLERUNS || table == TutorialConstant.CHAINSAWENERGY);
+            drawn.Add(TutorialConstant.getRandomFixedResult());
         }
+        Assert.True(drawn.SetEquals(new[] { TutorialConstant.SURPRISESIX, TutorialConstant.SIMPLERUNS, TutorialConstant.CHAINSAWENERGY, TutorialConstant.OUT }));
     }
 
     [Fact]

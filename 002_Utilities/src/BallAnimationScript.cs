@@ -34,7 +34,7 @@ public class BallAnimationScript : MonoBehaviour
 
     /// <summary>
     /// Shows the ball, then plays a clip named tag + kind + index, e.g. "OpponentBeat2". The int
-    /// overload of Random.Range excludes its upper bound, so the index is 1 to 3.
+    /// overload of Random.Range excludes its upper bound, so the index is 1 to 4.
     /// </summary>
     public void playAnimation(BAnim anim)
     {
@@ -43,10 +43,10 @@ public class BallAnimationScript : MonoBehaviour
         switch (anim)
         {
             case BAnim.Shot:
-                animName = tag.ToString() + BAnim.Shot.ToString() + Random.Range(1, TOTAL_RUN_ANIMATIONS);
+                animName = tag.ToString() + BAnim.Shot.ToString() + Random.Range(1, TOTAL_RUN_ANIMATIONS + 1);
                 break;
             case BAnim.Beat:
-                animName = tag.ToString() + BAnim.Beat.ToString() + Random.Range(1, TOTAL_BEAT_ANIMATIONS);
+                animName = tag.ToString() + BAnim.Beat.ToString() + Random.Range(1, TOTAL_BEAT_ANIMATIONS + 1);
                 break;
         }
 

@@ -44,11 +44,11 @@ public class CricketSlots_CharacterUIHandler : MonoBehaviour
     private bool isSelected;
 
     /// <summary>
-    /// Copies the display values only. itemID is not set here, so ownership, price and selection
-    /// come from the inspector's itemID.
+    /// Shows that character: its id drives ownership, price and selection too.
     /// </summary>
     public void setup(PlayerItemDO player)
     {
+        itemID = player.characterID;
         Confidence.text = player.confidence.ToString();
         StrikeRate.text = player.strikeRate.ToString();
         BattingStyle.text = player.battingStyle;

@@ -349,10 +349,9 @@ public class EnergyBarHandler : MonoBehaviour {
 		if (GPC.isGameOver) 
 			return;         //Game is already over don't perform any action.
 
-		// Delayed so the opponent's move stays visible for OPPONENT_VISIBILITY_TIME before the
-		// other side's buttons are refreshed. Invoke calls by method name, so renaming
-		// setOpponentButtonVisibility breaks this silently.
-		Invoke( "setOpponentButtonVisibility", OPPONENT_VISIBILITY_TIME );
+		// The move stays visible for OPPONENT_VISIBILITY_TIME before the strategy refreshes the
+		// other side's buttons by name, so renaming setOpponentButtonVisibility breaks this silently.
+		botMoveRandom();
 	}
 	
 	private void botMoveGreedy() {
@@ -598,13 +597,11 @@ public class EnergyBarHandler : MonoBehaviour {
 		
 		int randomMove = 0;
 		if (data.Count > 1) {
-			randomMove = UnityEngine.Random.Range(0, (data.Count - 1));
+			randomMove = UnityEngine.Random.Range(0, data.Count);
 		}
 		
 		int findMove = 0;
 		if (data.Count != 0) {
-			// Because of the exclusive bound above, the last appended candidate (the highest
-			// affordable item, or kick) is never chosen when there are two or more.
 			findMove = data[randomMove].id;
 		}
 		

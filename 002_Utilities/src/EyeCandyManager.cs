@@ -88,8 +88,7 @@ public class EyeCandyManager : MonoBehaviour {
 			pos.x = pos.x * (GPC.isOpponent(spinner) ? 1 : -1);
 			TextEffectScript txtEffect = txtPrefab.Spawn(pos);
 			txtEffect.animate(txt, pColor);
-			// Text spawns are spaced by powDelay, and txtDelay is not read here.
-			yield return new WaitForSeconds(powDelay);
+			yield return new WaitForSeconds(txtDelay);
 		}
 	}
 	

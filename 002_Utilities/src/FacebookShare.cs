@@ -160,17 +160,12 @@ public class FacebookShare : MonoBehaviour {
 
 	public void APICallback(FBResult result)
 	{
-		// APICallComplete is set even on error, and the delegate is then skipped, so callers get
-		// no callback on failure.
+		// The delegate is called on error too, with null in place of the answer.
 		Debug.Log("FB API call Error: " + result.Error);
 		IsAPICallComplete = true;
-		if(result.Error != null)
-		{
-			return;
-		}
 		if(APIcallbackDelegate != null)
 		{
-			APIcallbackDelegate(result.Text);
+			APIcallbackDelegate(result.Error != null ? null : result.Text);
 		}
 	}
 

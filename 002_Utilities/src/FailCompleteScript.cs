@@ -79,11 +79,10 @@ public class FailCompleteScript : MonoBehaviour {
         tweenComplete = true;
 
         GM_UIConstants.UserLevelInfo userLevelInfo = GM_UIConstants.getUserLevelInfo();
-        bool shouldShowPromo = false;
+        bool shouldShowPromo = true;
         if(Constants.discountedWeaponInfo != null) {
-            // The offer is skipped when the discounted weapon is already unlocked. With no
-            // discounted weapon the flag stays false, which lets the offer through, and
-            // setItemDetail then reads that weapon.
+            // The offer is skipped when the discounted weapon is already unlocked, or when there is
+            // no discounted weapon for setItemDetail to show.
             shouldShowPromo = Constants.getIsItemUnLocked(Constants.discountedWeaponInfo.name);            
         }
 
@@ -657,15 +656,21 @@ public class OneTimeOfferScript : MonoBehaviour {
                     break;
                 }
             }
-            // A new handler is added on every press and is never removed, so the cancel path runs
-            // once for each earlier press.
-            InAppHandler.InAppCanceled += () => {
-                GAEventLogger.AppendAndLogEvent(ref GAEventLogger.OneTimeOfferFlow, "Fail");
-                GAEventLogger.AppendAndLogEvent(ref GAEventLogger.OneTimeOfferFlow, "IAPStore");
-                topBar.onTopBarInappPressed();
-                GPC.inAppShowing = true;
-            };
+            // The handler removes itself when the cancel arrives, so presses never pile it up.
+            InAppHandler.InAppCanceled += OnInAppCanceled;
         }
+    }
+
+    private void OnInAppCanceled() {
+        InAppHandler.InAppCanceled -= OnInAppCanceled;
+        GAEventLogger.AppendAndLogEvent(ref GAEventLogger.OneTimeOfferFlow, "Fail");
+        GAEventLogger.AppendAndLogEvent(ref GAEventLogger.OneTimeOfferFlow, "IAPStore");
+        topBar.onTopBarInappPressed();
+        GPC.inAppShowing = true;
+    }
+
+    private void OnDestroy() {
+        InAppHandler.InAppCanceled -= OnInAppCanceled;
     }
 
     private void ItemPurchaseServerCall(WeaponInfo itemServerData, SlotItemDO itemInfo) {
@@ -700,14 +705,7 @@ public class OneTimeOfferScript : MonoBehaviour {
                             break;
                         }
                     }               
-                    // This is added again on every StoreNotEnoughGold response, so handlers pile
-                    // up the same way as in OnBuyClicked.
-                    InAppHandler.InAppCanceled += () => {
-                        GAEventLogger.AppendAndLogEvent(ref GAEventLogger.OneTimeOfferFlow, "Fail");
-                        GAEventLogger.AppendAndLogEvent(ref GAEventLogger.OneTimeOfferFlow, "IAPStore");
-                        topBar.onTopBarInappPressed();
-                        GPC.inAppShowing = true;
-                    };
+                    InAppHandler.InAppCanceled += OnInAppCanceled;
                     break;
                 default:
                     ServerCallHandler.PrintMessageInLog("Network error: " + responce);

@@ -54,10 +54,11 @@ public class FuelPushServiceHandler : MonoBehaviour {
 
 		using( AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass( "com.unity3d.player.UnityPlayer" ) ) {
 			using( AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>( "currentActivity" ) ) {
-				AndroidJavaClass cls_pushService = new AndroidJavaClass("com.velmevo.PushManager.MainActivity");
-				// Arguments go positionally in this order; 172800 is passed fixed, alongside the
-				// per-timer thresholds.
-				cls_pushService.CallStatic("appExit", timeToNotify, 172800, remainingTime, frnzThreshold, weeklyThreshold, monthlyThreshhold);
+				using( AndroidJavaClass cls_pushService = new AndroidJavaClass("com.velmevo.PushManager.MainActivity") ) {
+					// Arguments go positionally in this order; 172800 is passed fixed, alongside the
+					// per-timer thresholds.
+					cls_pushService.CallStatic("appExit", timeToNotify, 172800, remainingTime, frnzThreshold, weeklyThreshold, monthlyThreshhold);
+				}
 			}
 		}
 	}
@@ -69,8 +70,9 @@ public class FuelPushServiceHandler : MonoBehaviour {
 	{
 		using( AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass( "com.unity3d.player.UnityPlayer" ) ) {
 			using( AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>( "currentActivity" ) ) {
-				AndroidJavaClass cls_pushService = new AndroidJavaClass("com.velmevo.PushManager.MainActivity");
-				cls_pushService.CallStatic("StopService");
+				using( AndroidJavaClass cls_pushService = new AndroidJavaClass("com.velmevo.PushManager.MainActivity") ) {
+					cls_pushService.CallStatic("StopService");
+				}
 			}
 		}
 	}

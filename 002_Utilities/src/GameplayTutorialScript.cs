@@ -169,9 +169,7 @@ public class GameplayTutorialScript : MonoBehaviour
 		bballScreen.SetActive(false);
 		bballArrow.SetActive(false);
 		
-		// This resets the kick button, not the baseball button that showBaseballScreen set
-		// pulsing.
-		cancelAnimAndResetScale(btnKick.gameObject);
+		cancelAnimAndResetScale(btnBaseball.gameObject);
 		
 		setSpinDetail("Bowl", "Lets go for a six!!");
 		Time.timeScale = 1.0f;

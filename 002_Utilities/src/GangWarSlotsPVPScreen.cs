@@ -43,8 +43,10 @@ public class GangWarSlotsPVPScreen : GM_UIView
 	/// <returns>The some items auto.</returns>
 	/// <param name="fighters">Fighters.</param>
 		IEnumerator AddSomeItemsAuto(List<fightersBo> fighters) {
-				// The list must contain at least one fighter; an empty list throws at index 0.
+				// An empty list adds no row.
 				int numToAdd = fighters.Count;
+				if (numToAdd == 0)
+					yield break;
 		// The prefab instance itself shows the first fighter, so clones for later fighters start
 		// from its setup.
 		prefabForParticipant.Setup(Constants.getNameFromItemID(fighters[0].selectedchracterId), 
@@ -83,14 +85,17 @@ public class GangWarSlotsPVPScreen : GM_UIView
 	/// <param name="fighters">Fighters.</param>
 	IEnumerator AddSomeItemsAutoFB(List<gangBO> fighters) {
 		int numToAdd = fighters.Count;
+		if (numToAdd == 0)
+			yield break;
 		prefabForParticipant.Setup(Constants.getNameFromItemID(fighters[0].selectedchracterId), 
 			fighters[0].CountryID.ToString(),
 		                           fighters[0].name, 
 		                           fighters[0].Level, 
-		                           (int)fighters[0].GangId);
-		// Unlike the other list, this loop starts at 0, so the first fighter gets both the prefab
-		// setup and a clone of its own.
-		for (int i = 0; i < numToAdd; ++i) {
+		                           (int)fighters[0].GangId,
+		                           fighters[0].GangId == 0 ? fighters[0].pictureUrl : string.Empty,
+		                           fighters[0].GangId == 0 ? fighters[0].FBInviteToken : string.Empty);
+		// As in the other list, the prefab shows the first fighter and clones show the rest.
+		for (int i = 1; i < numToAdd; ++i) {
 			tk2dUILayout layout = Instantiate (prefabForParticipant.GetComponent<tk2dUILayout>()) as tk2dUILayout;
 			yield return new WaitForFixedUpdate ();
 			

@@ -40,7 +40,7 @@ public class GangWarSlotsStoreItemsController : MonoBehaviour
 			itemMin = 6;
 			UpdateItemUI();
 			 
-			StartCoroutine(resetAllSpritesAndSelectNew(0));
+			StartCoroutine(resetAllSpritesAndSelectNew(1));
 		}
 		else
 			onItemTypeAttackSelected();
@@ -168,7 +168,8 @@ public class GangWarSlotsStoreItemsController : MonoBehaviour
 	
 	/// <summary>
 	/// Every type button is reset to its up sprite first; the selected one is set to down 0.1 s
-	/// later, after storeHandler.itemTypeChanged has run.
+	/// later, after storeHandler.itemTypeChanged has run, and after resetting again in case
+	/// another type was tapped in between.
 	/// </summary>
 	IEnumerator resetAllSpritesAndSelectNew(int selected)
 	{
@@ -177,6 +178,8 @@ public class GangWarSlotsStoreItemsController : MonoBehaviour
 			
 		storeHandler.itemTypeChanged();
 		yield return new WaitForSeconds(0.1f); 
+		for (int i = 0; i < typeSprites.Length; i ++)
+			typeSprites[i].SetSprite(typeSprites[i].GetComponent<tk2dButton>().buttonUpSprite);
 		typeSprites[selected].SetSprite(typeSprites[selected].GetComponent<tk2dButton>().buttonDownSprite);
 	}
 }

@@ -365,6 +365,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 						PushBackButtonEventForScreen(()=>
 						{
 							pvpScreen.Hide();
+							IsUsingFightersList = false;
 						});
 						fightersListLoaded = true;
 						FBfightersListLoaded = false;
@@ -441,6 +442,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 						PushBackButtonEventForScreen(()=>
 						{
 							pvFBScreen.Hide();
+							IsUsingFightersList = false;
 						});
 						FBfightersListLoaded = true;
 						fightersListLoaded = false;
@@ -467,6 +469,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 			{
 				registerScreen.Hide();
 			});
+			GM_UILoadingScreenController.HideLoadingScreen();
 		}
 	}
 	
@@ -475,6 +478,12 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 		GM_UILoadingScreenController.ShowLoadingScreen();
 		FacebookShare.Instance.MakeAPICall("?fields=id,first_name,friends.limit(10000).fields(first_name,id,picture.width(128).height(128),installed),invitable_friends.limit(10000).fields(first_name,id,picture.width(128).height(128))", (data)=>
 		{
+			if (data == null)
+			{
+				GM_UILoadingScreenController.HideLoadingScreen();
+				GM_UIErrorScreenController.ShowErrorScreen("Could not reach your friends", OnPlayWithFBFriendsButtonPressed);
+				return;
+			}
 			obj = ServerConstants.GetValueFromJSON<FBRootObject>(data);
 			Constants.FBusername = obj.first_name;
 			PlayWithFBFriends();
@@ -495,7 +504,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 				leaderboardStatus = 1;
 				LoadValuesFromLeaderboard(leaderBoard,news);
 				// The leaderboard may already be open with a loading screen; that screen is hidden
-				// once the data arrives.
+				// once the data arrives, or once the request fails.
 				if (isShowingConnectingForLeaderboard)
 				{
 					isShowingConnectingForLeaderboard = false;
@@ -505,6 +514,11 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 			default:
 				ServerCallHandler.PrintMessageInLog("Network error: " + message);
 				leaderboardStatus = -1;
+				if (isShowingConnectingForLeaderboard)
+				{
+					isShowingConnectingForLeaderboard = false;
+					GM_UILoadingScreenController.HideLoadingScreen();
+				}
 				break;
 			}
 		});

@@ -181,7 +181,8 @@ public class LeaderboardViewHandler : GM_UIView {
 		
 		index = 0;
 		// Own team not in a rank bar and CountryID not 0: search the whole list and show it in the
-		// last bar, which stays hidden if not found. Otherwise the last bar shows list entry 5.
+		// last bar, which stays hidden if not found. Otherwise the last bar shows list entry 5, if
+		// the list has one.
 		if(foundSelfWon == false && Constants.CachedServerData_GangBO.CountryID != 0)
 		{
 			//Done for not getting self stats from leaderboard
@@ -200,7 +201,7 @@ public class LeaderboardViewHandler : GM_UIView {
 				index++;
 			}
 		}
-		else
+		else if(board.listTopCountriesList.Count > 5)
 		{
 			Transform otherValue = positionBars[positionBars.Length-1].FindChild("Other");
 			otherValue.gameObject.SetActive(true);

@@ -39,6 +39,8 @@ public class LightAnimScript : MonoBehaviour
 	{
 		if(!scriptControlled)
 		{
+			// Awake has already started it on the first activation.
+			stopCurrentAnim();
 			playAnimation(currentAnim, 1f);	
 		}
 	}

@@ -296,8 +296,11 @@ public class SlotsGameplayScript : MonoBehaviour {
             playerSpinner.isOut = false;
             opponenetSpinner.isOut = false;
 
-            // Check for game complete
+            // Check for game complete; a kill has already ended the match and scheduled its screen.
             if (balls_bowled == TOTAL_BALLS) {
+                if (GPC.isGameOver) {
+                    return;
+                }
                 if (GPC.isDebugMode)  {
                     Invoke("showDebugComplete", 2f);
                 } else {

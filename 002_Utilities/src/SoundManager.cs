@@ -17,7 +17,7 @@ public class SoundManager : MonoBehaviour {
     {
         // key names a child of attackSounds. Any running sound is stopped straight away, not after
         // the delay.
-        GameObject go = attackSounds.transform.FindChild(key).gameObject;
+        Transform go = attackSounds.transform.FindChild(key);
         if (go != null)
         {
             StartCoroutine(pSound(go.audio, delay));
@@ -28,7 +28,7 @@ public class SoundManager : MonoBehaviour {
     public void playNormalSound(string key, float delay = 0)
     {
         // key names a child of this object, and its AudioSource plays after delay seconds.
-        GameObject go = transform.FindChild(key).gameObject;
+        Transform go = transform.FindChild(key);
         if (go != null)
         {
             StartCoroutine(pSound(go.audio, delay));
@@ -37,7 +37,7 @@ public class SoundManager : MonoBehaviour {
 
     public void stopNormalSound(string key, float delay)
     {
-        GameObject go = transform.FindChild(key).gameObject;
+        Transform go = transform.FindChild(key);
         if (go != null)
         {
             go.audio.Stop();

@@ -59,9 +59,9 @@ public class TutorialConstant  {
     public static string[,] getRandomFixedResult() 
     {
 
-        // The integer form of Random.Range excludes its upper bound, so this yields 0, 1 or 2 with
+        // The integer form of Random.Range excludes its upper bound, so this yields 0 to 3 with
         // equal odds.
-        int randValue = UnityEngine.Random.Range(0, 3);
+        int randValue = UnityEngine.Random.Range(0, 4);
         if (randValue == 0)
         {
             return TutorialConstant.SURPRISESIX;

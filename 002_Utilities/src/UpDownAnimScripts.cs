@@ -12,7 +12,7 @@ public class UpDownAnimScripts : MonoBehaviour {
     void Start () {
 
         // Starts a continuous scale pulse on this object before its first frame.
-        Methods.scaleUpDownContinuous(gameObject, 1.3f, 1);
+        Methods.scaleUpDownContinuous(gameObject, 1.3f, time);
     }
 	
 }

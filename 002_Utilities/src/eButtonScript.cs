@@ -128,7 +128,7 @@ public class eButtonScript : MonoBehaviour
 
     private void applyTween()
     {
-        LeanTween.scale(txtCount.gameObject, TWEEN_VALUE, TWEEN_TIME);
+        LeanTween.scale(txtCount.gameObject, TWEEN_VALUE, TWEEN_TIME).setRepeat(2).setLoopPingPong();
     }
 
     /// <summary>

@@ -35,8 +35,7 @@ namespace Newtonsoft.Json.Utilities {
 			TValue value = _creator(key);
 			lock (_lock) {
 				if (_store == null) {
-					_store = new Dictionary<TKey, TValue>();
-					_store[key] = value;
+					_store = new Dictionary<TKey, TValue> { { key, value } };
 				}
 				else {
 					// double check locking
