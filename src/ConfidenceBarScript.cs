@@ -32,7 +32,7 @@ public class ConfidenceBarScript : MonoBehaviour {
         Vector3 oldscale = hpBar.transform.localScale;
 
         // Confidence is divided by 1.8, so 1.8 fills the bar; e.g. 0.9 gives 0.5, which is orange.
-        float resulting_scale_x = (currentConfidence/1.8f);
+        float resulting_scale_x = (currentConfidence/CA.MAX_CONFIDENCE);
 
         // At 0.2 or below no branch runs, so the bar keeps its previous colour.
         if(resulting_scale_x > GREEN_AFTER) {

@@ -30,7 +30,7 @@ public class EnergyBarHandler : MonoBehaviour {
 	private void Awake() {
 		inventory = new AttackItemInventory();
 		// Max energy is 30, and the bar starts empty.
-		energyBarUI.setEnergyBar(30);
+		energyBarUI.setEnergyBar(GPC.MAX_ENERGY);
 		
 		if (GPC.isOpponent(spinner)) 
 		{
@@ -45,11 +45,11 @@ public class EnergyBarHandler : MonoBehaviour {
 	
 	public void setDefaultAttackButtonValues() 
 	{
-		btnPunch.defaultEnergyConsumption = 2;
-		btnKick.defaultEnergyConsumption = 2;
+		btnPunch.defaultEnergyConsumption = GPC.PunchEnergyConsuption;
+		btnKick.defaultEnergyConsumption = GPC.KickEnergyConsuption;
 
-		btnPunch.setPosition(2);
-		btnKick.setPosition(2);
+		btnPunch.setPosition(GPC.PunchEnergyConsuption);
+		btnKick.setPosition(GPC.KickEnergyConsuption);
 	}
 
 	public void disableAllButtons(){
@@ -86,26 +86,26 @@ public class EnergyBarHandler : MonoBehaviour {
 	}
 	
 	private void OnPunchPressed() {
-		useAttack ("punch", null);
+		useAttack (GPC.ID_PUNCH, null);
 	}
 	
 	private void OnKickPressed() {
-		useAttack ("kick", null);
+		useAttack (GPC.ID_KICK, null);
 	}
 	
 	private void OnAttackItemOne() {
 		Debug.Log(btnAttackItems[0].SlotItem.optionalName +" pressed");
-		useAttack ("dynamic", btnAttackItems[0].SlotItem);
+		useAttack (GPC.ID_DYNAMIC, btnAttackItems[0].SlotItem);
 	}
 	
 	private void OnAttackItemTwo() {
 		Debug.Log(btnAttackItems[1].SlotItem.optionalName +" pressed");
-		useAttack ("dynamic", btnAttackItems[1].SlotItem);
+		useAttack (GPC.ID_DYNAMIC, btnAttackItems[1].SlotItem);
 	}
 	
 	private void OnAttackItemThree() {
 		Debug.Log(btnAttackItems[2].SlotItem.optionalName +" pressed");
-		useAttack ("dynamic", btnAttackItems[2].SlotItem);
+		useAttack (GPC.ID_DYNAMIC, btnAttackItems[2].SlotItem);
 	}
 	#endregion
 
@@ -140,13 +140,13 @@ public class EnergyBarHandler : MonoBehaviour {
 					btnPunch.setUseState (false);
 					btnKick.setUseState (false);
 				} else {
-					if (energyBarUI.Energy >= 2) {
+					if (energyBarUI.Energy >= GPC.PunchEnergyConsuption) {
 						btnPunch.setUseState (true);
 					} else {
 						btnPunch.setUseState (false);
 					}
 
-					if (energyBarUI.Energy >= 2) {
+					if (energyBarUI.Energy >= GPC.KickEnergyConsuption) {
 						btnKick.setUseState (true);
 					} else {
 						btnKick.setUseState (false);
@@ -156,19 +156,19 @@ public class EnergyBarHandler : MonoBehaviour {
 			case 2:
 				if(!GPC.isOpponent(spinner)){
 					btnPunch.setUseState(false);
-					if (energyBarUI.Energy >= 2) {
+					if (energyBarUI.Energy >= GPC.KickEnergyConsuption) {
 						btnKick.setUseState (true);
 					} else {
 						btnKick.setUseState (false);
 					}
 				}else{
-					if (energyBarUI.Energy >= 2) {
+					if (energyBarUI.Energy >= GPC.PunchEnergyConsuption) {
 						btnPunch.setUseState (true);
 					} else {
 						btnPunch.setUseState (false);
 					}
 					
-					if (energyBarUI.Energy >= 2) {
+					if (energyBarUI.Energy >= GPC.KickEnergyConsuption) {
 						btnKick.setUseState (true);
 					} else {
 						btnKick.setUseState (false);
@@ -178,19 +178,19 @@ public class EnergyBarHandler : MonoBehaviour {
 			case 1:
 				if(!GPC.isOpponent(spinner)){
 					btnKick.setUseState(false);
-					if (energyBarUI.Energy >= 2) {
+					if (energyBarUI.Energy >= GPC.PunchEnergyConsuption) {
 						btnPunch.setUseState (true);
 					} else {
 						btnPunch.setUseState (false);
 					}
 				}else{
-					if (energyBarUI.Energy >= 2) {
+					if (energyBarUI.Energy >= GPC.PunchEnergyConsuption) {
 						btnPunch.setUseState (true);
 					} else {
 						btnPunch.setUseState (false);
 					}
 					
-					if (energyBarUI.Energy >= 2) {
+					if (energyBarUI.Energy >= GPC.KickEnergyConsuption) {
 						btnKick.setUseState (true);
 					} else {
 						btnKick.setUseState (false);
@@ -198,13 +198,13 @@ public class EnergyBarHandler : MonoBehaviour {
 				}
 				break;
 			default:
-				if (energyBarUI.Energy >= 2) {
+				if (energyBarUI.Energy >= GPC.PunchEnergyConsuption) {
 					btnPunch.setUseState (true);
 				} else {
 					btnPunch.setUseState (false);
 				}
 				
-				if (energyBarUI.Energy >= 2) {
+				if (energyBarUI.Energy >= GPC.KickEnergyConsuption) {
 					btnKick.setUseState (true);
 				} else {
 					btnKick.setUseState (false);
@@ -212,7 +212,7 @@ public class EnergyBarHandler : MonoBehaviour {
 				break;
 			}
 		}else{
-			if (energyBarUI.Energy >= 2){
+			if (energyBarUI.Energy >= GPC.PunchEnergyConsuption){
 				Debug.Log("active punch");
 				btnPunch.setUseState(true);
 			}
@@ -220,7 +220,7 @@ public class EnergyBarHandler : MonoBehaviour {
 				btnPunch.setUseState(false);
 			}
 			
-			if (energyBarUI.Energy >= 2){
+			if (energyBarUI.Energy >= GPC.KickEnergyConsuption){
 				btnKick.setUseState(true);
 			}
 			else{
@@ -309,13 +309,13 @@ public class EnergyBarHandler : MonoBehaviour {
 	public void useAttack(string itemName, SlotItemDO pItem) {
 		switch (itemName) 
 		{
-		case "punch":
-			energyBarUI.deductEnergy(2);			
+		case GPC.ID_PUNCH:
+			energyBarUI.deductEnergy(GPC.PunchEnergyConsuption);			
 			break;
-		case "kick":
-			energyBarUI.deductEnergy(2);
+		case GPC.ID_KICK:
+			energyBarUI.deductEnergy(GPC.KickEnergyConsuption);
 			break;
-		case "dynamic":
+		case GPC.ID_DYNAMIC:
 			// Energy is deducted before the inventory is touched. Punch and kick cost a fixed 2,
 			// the same threshold the enable checks use.
 			energyBarUI.deductEnergy(pItem.energyConsumed);
@@ -357,8 +357,8 @@ public class EnergyBarHandler : MonoBehaviour {
 	private void botMoveGreedy() {
 		
 		float energy = energyBarUI.Energy;
-		bool isSpinningEnabled = (energy >= 2);
-		bool isKickingEnabled = (energy >= 2);
+		bool isSpinningEnabled = (energy >= GPC.PunchEnergyConsuption);
+		bool isKickingEnabled = (energy >= GPC.KickEnergyConsuption);
 		bool[] isUsingAttack = new bool[3];
 		DoBotMove temp = null;
 		
@@ -457,8 +457,8 @@ public class EnergyBarHandler : MonoBehaviour {
 	private void botMoveIntelligent() {
 		
 		float energy = energyBarUI.Energy;
-		bool isSpinningEnabled = (energy >= 2);
-		bool isKickingEnabled = (energy >= 2);
+		bool isSpinningEnabled = (energy >= GPC.PunchEnergyConsuption);
+		bool isKickingEnabled = (energy >= GPC.KickEnergyConsuption);
 		bool[] isUsingAttack = new bool[3];
 		DoBotMove temp = null;
 		
@@ -549,8 +549,8 @@ public class EnergyBarHandler : MonoBehaviour {
 	private void botMoveRandom() {
 		
 		float energy = energyBarUI.Energy;
-		bool isSpinningEnabled = (energy >= 2);
-		bool isKickingEnabled = (energy >= 2);
+		bool isSpinningEnabled = (energy >= GPC.PunchEnergyConsuption);
+		bool isKickingEnabled = (energy >= GPC.KickEnergyConsuption);
 		bool[] isUsingAttack = new bool[3];
 		DoBotMove temp = null;
 		

@@ -223,7 +223,7 @@ public class EyeCandyManager : MonoBehaviour {
 		SoundManager.Instance.playNormalSound("six", 0.2f);
 		opponentSixerSprite.SetActive(true);
 		opponentSixerSprite.transform.localScale = Vector3.zero;
-		LeanTween.scale(opponentSixerSprite, Vector3.one, 0.5f).setEase(LeanTweenType.easeOutBack).setRepeat(2).setLoopPingPong().setOnComplete(()=>{
+		LeanTween.scale(opponentSixerSprite, Vector3.one, SIX_SCALE_TIME).setEase(LeanTweenType.easeOutBack).setRepeat(2).setLoopPingPong().setOnComplete(()=>{
 			opponentSixerSprite.SetActive(false);
 		});
 	}

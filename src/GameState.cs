@@ -49,7 +49,7 @@ public class GameState : MonoBehaviour {
     /// </summary>
     private void saveGameplay() {
         if (gameplay == null) {
-            gameplay = GameObject.FindGameObjectWithTag("Gameplay").GetComponent<SlotsGameplayScript>();
+            gameplay = GameObject.FindGameObjectWithTag(GPC.T_GAMEPLAY).GetComponent<SlotsGameplayScript>();
         }
     }
 }

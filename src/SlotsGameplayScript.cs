@@ -42,7 +42,7 @@ public class SlotsGameplayScript : MonoBehaviour {
         bowlCountText.text = TOTAL_BALLS.ToString();
 
         // Picks day or night at random, roughly even odds, since Range(0, 100) returns 0 to 99.
-        overChangeScript.setTime((OverCompleteScript.DayTime)(UnityEngine.Random.Range(0, 100) > 50 ? 0 : 1));
+        overChangeScript.setTime(UnityEngine.Random.Range(0, 100) > 50 ? OverCompleteScript.DayTime.Day : OverCompleteScript.DayTime.Night);
 
         inAppButton.SetActive(false);
 

@@ -205,7 +205,7 @@ public class SpinnerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Patterns 1 to 3 are checked in turn, and -404 means no match. Surprise runs, surprise outs
+    /// Patterns 1 to 3 are checked in turn, and GPC.NO_PATTERN_FOUND means no match. Surprise runs, surprise outs
     /// and health apply at once. Attack, defense, energy and coin results wait in resultsList until
     /// the animation choice is made.
     /// </summary>
@@ -233,7 +233,7 @@ public class SpinnerScript : MonoBehaviour
         while (patCount < patResult.Length)
         {
             patResult[patCount] = Patterns.checkRules(patCount + 1, Result, out mfd);
-            if (patResult[patCount] != -404)
+            if (patResult[patCount] != GPC.NO_PATTERN_FOUND)
             {
                 lineHandler.drawLine(patCount + 1, patResult[patCount]);
                 animateResult(patResult[patCount]);

@@ -95,7 +95,7 @@ public class eButtonScript : MonoBehaviour
 
     public void setPosition(float energyConsume)
     {
-        float xPos = (energyConsume / 30f) * MAX_X_POS;
+        float xPos = (energyConsume / GPC.MAX_ENERGY) * MAX_X_POS;
 
         Vector3 temp = transform.localPosition;
     }
