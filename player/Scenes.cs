@@ -81,8 +81,7 @@ public static class Scenes
             buttons[i] = Button(go, "Pack" + (i + 1), "BUY");
             texts[i] = Text(go, "PackCoins" + (i + 1));
         }
-        InAppScreenHandler handler = go.AddComponent<InAppScreenHandler>();
-        return handler.Set("packButtons", buttons).Set("packTexts", texts);
+        return go.AddComponent<InAppScreenHandler>().Set("packButtons", buttons).Set("packTexts", texts);
     }
 
     /// <summary>

@@ -148,7 +148,6 @@ public class CA
     public static int applyPlayerAttributesOnScore(SpinnerScript spinner, CharacterBo cBo, int pOriginalTurnScore, int pOriginalTurnDamage)
     {
         float strikeRateValue = cBo.StrikeRate;
-        float fitnessValue = cBo.Fitness;
 
         float totalScore = 0;
         float totalDamage = pOriginalTurnDamage;

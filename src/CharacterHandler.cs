@@ -48,11 +48,11 @@ public class CharacterHandler : MonoBehaviour
 	public void setCharacter(SpinnerScript pSpinner, string characterId)
     {
         spinner = pSpinner;
-        currentCharacter = characterParent.transform.FindChild(characterId.ToString()).gameObject;
+        currentCharacter = characterParent.transform.FindChild(characterId).gameObject;
         currentCharacter.SetActive(true);
         
         if(avatarParent != null) {
-            avatarParent.transform.FindChild(characterId.ToString()).gameObject.SetActive(true);
+            avatarParent.transform.FindChild(characterId).gameObject.SetActive(true);
         }
         // Loops forever between the normal and ANIM_SCALE sizes; each call on a new character
         // starts another looping tween.

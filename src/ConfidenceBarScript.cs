@@ -28,9 +28,6 @@ public class ConfidenceBarScript : MonoBehaviour {
 
     public void setConfidence(float currentConfidence) {
 
-        
-        Vector3 oldscale = hpBar.transform.localScale;
-
         // Confidence is divided by 1.8, so 1.8 fills the bar; e.g. 0.9 gives 0.5, which is orange.
         float resulting_scale_x = (currentConfidence/CA.MAX_CONFIDENCE);
 
@@ -158,7 +155,6 @@ public class ConfidenceBarScript : MonoBehaviour {
 
     private void updateUI()
     {
-        Vector3 oldscale = hpBar.transform.localScale;
         // The bar's X scale is the health fraction, 0 to 1.
         float currentValue = (currentHp / maxHp);
 

@@ -15,12 +15,6 @@ public class CricketSlotsPlayerController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        int itemCount = Players.Length;
-
-
-        int activeItems = 0;
-
-
         UpdateItemUI();
     }
 

@@ -14,12 +14,6 @@ public class CricketSlotsTeamController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        int itemCount = CountryItems.Length;
-
-
-        int activeItems = 0;
-
-
         itemMin = 0;
 
         UpdateItemUI();

@@ -319,7 +319,7 @@ public class EnergyBarHandler : MonoBehaviour {
 			// Energy is deducted before the inventory is touched. Punch and kick cost a fixed 2,
 			// the same threshold the enable checks use.
 			energyBarUI.deductEnergy(pItem.energyConsumed);
-			InventoryItemDO usedItem = inventory.useItem(this, pItem);
+			inventory.useItem(this, pItem);
 			GPC.CAnim attackAnim = (GPC.CAnim) Enum.Parse(typeof(GPC.CAnim), pItem.optionalName, true);
 			break;
 		}
@@ -333,8 +333,7 @@ public class EnergyBarHandler : MonoBehaviour {
 	
 	public void processEnergy(SlotItemDO energyItem, int payLine) {
 		float energyP = energyItem.getUsageValue(payLine);
-		string energyStr = energyP + " Energy ";
-		spinner.resultTextAnimator(energyStr);		
+		spinner.resultTextAnimator(energyP + " Energy ");		
 		energyBarUI.fillEnergy(energyP);
 	}
 
@@ -360,7 +359,6 @@ public class EnergyBarHandler : MonoBehaviour {
 		bool isSpinningEnabled = (energy >= GPC.PunchEnergyConsuption);
 		bool isKickingEnabled = (energy >= GPC.KickEnergyConsuption);
 		bool[] isUsingAttack = new bool[3];
-		DoBotMove temp = null;
 		
 		List<DoBotMove> data = new List<DoBotMove>();
 		
@@ -460,7 +458,6 @@ public class EnergyBarHandler : MonoBehaviour {
 		bool isSpinningEnabled = (energy >= GPC.PunchEnergyConsuption);
 		bool isKickingEnabled = (energy >= GPC.KickEnergyConsuption);
 		bool[] isUsingAttack = new bool[3];
-		DoBotMove temp = null;
 		
 		List<DoBotMove> data = new List<DoBotMove>();
 		
@@ -552,7 +549,6 @@ public class EnergyBarHandler : MonoBehaviour {
 		bool isSpinningEnabled = (energy >= GPC.PunchEnergyConsuption);
 		bool isKickingEnabled = (energy >= GPC.KickEnergyConsuption);
 		bool[] isUsingAttack = new bool[3];
-		DoBotMove temp = null;
 		
 		List<DoBotMove> data = new List<DoBotMove>();
 		

@@ -44,7 +44,6 @@ public class EnergyBarScript : MonoBehaviour {
 	//**********************
 	
 	private void updateUI() {
-		Vector3 tVector = bar.transform.localScale;
 		// The scale is the fraction of max energy, e.g. 12/30 gives 0.4. A maxEnergy of 0 gives a
 		// non-finite scale.
 		float newScale = (currentEnergy / maxEnergy);

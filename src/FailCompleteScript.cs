@@ -534,7 +534,7 @@ public class LineDrawHandler : MonoBehaviour {
 
         int[][] pattern = Patterns.Pat5[patternId];
         for (int i = 0; i < linePointLength; ++i)  {
-            Vector3 pt = linePointGrid[pattern[i][0], pattern[i][1]].gameObject.transform.position;
+            Vector3 pt = linePointGrid[pattern[i][0], pattern[i][1]].transform.position;
             lines[rowId-1].SetPosition(i, pt);
         }
 

@@ -53,7 +53,7 @@ public class GangWarSlotsPVPScreen : GM_UIView
 			fighters[0].countryid.ToString(),
 				        		fighters[0].name, 
 				        		fighters[0].Level, 
-				        		(int)fighters[0].GangId);
+				        		fighters[0].GangId);
 				// Starts at 1 because index 0 is already shown on the prefab.
 				for (int i = 1; i < numToAdd; ++i) {
 						tk2dUILayout layout = Instantiate (prefabForParticipant.GetComponent<tk2dUILayout>()) as tk2dUILayout;
@@ -71,7 +71,7 @@ public class GangWarSlotsPVPScreen : GM_UIView
 							fighters[i].countryid.ToString(),
 			                            		fighters[i].name, 
 				                        		fighters[i].Level, 
-				        (int)fighters[i].GangId);
+				        fighters[i].GangId);
 			
 						// Rows appear one every 0.2 seconds.
 						yield return new WaitForSeconds (0.2f);
@@ -91,7 +91,7 @@ public class GangWarSlotsPVPScreen : GM_UIView
 			fighters[0].CountryID.ToString(),
 		                           fighters[0].name, 
 		                           fighters[0].Level, 
-		                           (int)fighters[0].GangId,
+		                           fighters[0].GangId,
 		                           fighters[0].GangId == 0 ? fighters[0].pictureUrl : string.Empty,
 		                           fighters[0].GangId == 0 ? fighters[0].FBInviteToken : string.Empty);
 		// As in the other list, the prefab shows the first fighter and clones show the rest.
@@ -107,7 +107,7 @@ public class GangWarSlotsPVPScreen : GM_UIView
 			                                                        fighters[i].CountryID.ToString(),
 			                                                        fighters[i].name, 
 			                                                        fighters[i].Level, 
-			                                                        (int)fighters[i].GangId,
+			                                                        fighters[i].GangId,
 			                                                        fighters[i].GangId == 0 ? fighters[i].pictureUrl : string.Empty,
 			                                                        fighters[i].GangId == 0 ? fighters[i].FBInviteToken : string.Empty);
 			

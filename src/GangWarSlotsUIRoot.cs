@@ -538,7 +538,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 	
 	public void LoadValuesFromLeaderboard(LeaderBoard board, List<LeaderBoardNewsBo> news)
 	{
-		leaderboard.GetComponent<LeaderboardViewHandler>().SetupLeaderboard(board, board.dailyRemainingSeconds, board.MonthlyRewardLeaderBoard, 1 , news);
+		leaderboard.SetupLeaderboard(board, board.dailyRemainingSeconds, board.MonthlyRewardLeaderBoard, 1 , news);
 	}	
 	
 	void OnFacebookInvitePressed()
@@ -574,7 +574,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 			isShowingConnectingForLeaderboard = true;
 		}
 		else if (leaderboardStatus < 0)
-			leaderboard.GetComponent<LeaderboardViewHandler>().OnDailyPressed();
+			leaderboard.OnDailyPressed();
 		
 		AdManager.ShowPHContent("gangwars_leaderboard_promo");
 	}

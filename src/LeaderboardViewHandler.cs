@@ -111,15 +111,7 @@ public class LeaderboardViewHandler : GM_UIView {
 	
 	private void SetUpbars(LeaderBoard board)
 	{
-		float usableYspace = 304.5374f;
-		float standardSegmenth = usableYspace/4 * 0.6f;
-		float selectedSegmenth = usableYspace * 0.29f;
-		
-		float xpos = standardSegmenth;
-	
 		int index = 1;
-		
-		index = 1;
 		// Bar 0 is never used. The loop leaves index at Length-1, so the next two lines hide the
 		// last bar too.
 		for(; index < positionBars.Length - 1;index++)
@@ -132,34 +124,16 @@ public class LeaderboardViewHandler : GM_UIView {
 		positionBars[index].FindChild("Other").gameObject.SetActive(false);
 		
 		bool foundSelfWon = false;
-		string suffix = string.Empty;
 		index = 1;
 		// Bar index is the rank and list entry index-1 its team; stops at the last rank bar or the
 		// end of the list.
 		for(; (index < positionBars.Length - 1) && (board.listTopCountriesList.Count > 0) && ((index - 1) < board.listTopCountriesList.Count) ; index ++)
 		{
 			
-			switch(index)
-			{
-			case 1:
-				suffix = "ST Position ";
-				break;
-			case 2:
-				suffix = "ND Position ";
-				break;
-			case 3:
-				suffix = "RD Position ";
-				break;
-			default:
-				suffix = "TH Position ";
-				break;
-			}
-			
 			// The own team uses the "Self" variant with Label2; other teams use "Other" with
 			// Label.
 			if(board.listTopCountriesList[index-1].id == Constants.CachedServerData_GangBO.CountryID) // if current component is self
 			{
-				xpos += selectedSegmenth -standardSegmenth;
 				foundSelfWon = true;
 				Transform selfValue = positionBars[index].FindChild("Self");
 				selfValue.gameObject.SetActive(true);
@@ -175,11 +149,8 @@ public class LeaderboardViewHandler : GM_UIView {
 				otherValue.FindChild("IconChar").GetComponent<tk2dSprite>().SetSprite(board.listTopCountriesList[index-1].id.ToString());
 				otherValue.FindChild("Label").GetComponent<TextMesh>().text = Constants.TeamsList[board.listTopCountriesList[index-1].id];
 			}
-			xpos +=standardSegmenth;
-			
 		}
 		
-		index = 0;
 		// Own team not in a rank bar and CountryID not 0: search the whole list and show it in the
 		// last bar, which stays hidden if not found. Otherwise the last bar shows list entry 5, if
 		// the list has one.
@@ -198,7 +169,6 @@ public class LeaderboardViewHandler : GM_UIView {
 					selfValue.FindChild("Label2").GetComponent<TextMesh>().text = Constants.TeamsList[country.id];
 					break;
 				}
-				index++;
 			}
 		}
 		else if(board.listTopCountriesList.Count > 5)

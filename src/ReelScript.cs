@@ -62,8 +62,6 @@ public class ReelScript : MonoBehaviour {
     }
 
     private IEnumerator spinRoutine() {
-        // ReSharper disable once RedundantAssignment
-        float passedPercent = 0.0f;
         while (timer < spinTime) {
             // Each pass bubbles the first item to the end, rotating the strip by one position per
             // frame-step.
@@ -153,14 +151,14 @@ public class ReelScript : MonoBehaviour {
                 if (itemsSprite[loop].name.Equals("health_1")) {
                     if (GPC.isOpponent(parentSpinner)) {
                         if (Constants.Opponent_Gang_ID > 0) {
-                            tk2dSprite gangFlag = (tk2dSprite)itemsSprite[loop].GetComponent<tk2dSprite>();
+                            tk2dSprite gangFlag = itemsSprite[loop].GetComponent<tk2dSprite>();
                             gangFlag.SetSprite("F" + Constants.Opponent_Selected_Flag);
                             Debug.Log("**********************" + Constants.Opponent_Selected_Flag);
 
                         }
                     } else {
                         if (Constants.CachedServerData_GangBO.CountryID > 0) {
-                            tk2dSprite gangFlag = (tk2dSprite)itemsSprite[loop].GetComponent<tk2dSprite>();
+                            tk2dSprite gangFlag = itemsSprite[loop].GetComponent<tk2dSprite>();
                             gangFlag.SetSprite("F" + Constants.CachedServerData_GangBO.CountryID);
                         }
                     }
@@ -170,8 +168,7 @@ public class ReelScript : MonoBehaviour {
             // A trailing 'a' is stripped from the object name so variant objects match the same id
             // used by the tutorial tables and result checks.
             if (itemsSprite[loop].name[itemsSprite[loop].name.Length - 1] == 'a') {
-                string name = itemsSprite[loop].name.Substring(0, itemsSprite[loop].name.Length - 1);
-                itemsSprite[loop].name = name;
+                itemsSprite[loop].name = itemsSprite[loop].name.Substring(0, itemsSprite[loop].name.Length - 1);
             }
         }
 

@@ -3,7 +3,7 @@ public static class RequestBuilder
     /* Function that returns the loging request object*/
     public static request GetLoginRequestObject()
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -12,12 +12,11 @@ public static class RequestBuilder
                 {RequestParamKeys.IMEI_Alias, ServerConstants.IMEI_VALUE}
             }
         };
-        return reqObj;
     }
 
     public static request GetRegistrationRequestObject(string email, string gangName)
     {
-        request reqObj = new request() {
+        return new request() {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
                 {RequestParamKeys.AppTypeAlias, 2600},
@@ -27,13 +26,11 @@ public static class RequestBuilder
                 {RequestParamKeys.GangNameAlias, gangName}
             }
         };
-
-        return reqObj;
     }
 
     public static request GetUpdateFBwithIMEIRequestObject(string IMEI,string fbid)
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -44,12 +41,11 @@ public static class RequestBuilder
                 {RequestParamKeys.FbID_Alias,fbid}
             }
         };
-        return reqObj;
     }
 
     public static request GetChangeNameRequestObject(string gangName, int ISsetOnlycountry)
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -62,12 +58,11 @@ public static class RequestBuilder
                 {RequestParamKeys.GangIDAlias, Constants.CachedServerData_GangBO.GangId}
             }
         };
-        return reqObj;
     }
 
     public static request GetWeaponsRequestObject()
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -77,12 +72,11 @@ public static class RequestBuilder
                 {RequestParamKeys.GangIDAlias, Constants.CachedServerData_GangBO.GangId}
             }
         };
-        return reqObj;
     }
 
     public static request GetFightersRequestObject()
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -92,11 +86,10 @@ public static class RequestBuilder
                 {RequestParamKeys.GangIDAlias, Constants.CachedServerData_GangBO.GangId}
             }
         };
-        return reqObj;
     }
     public static request GetFBFightersRequestObject(string AllGangs)
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -107,11 +100,10 @@ public static class RequestBuilder
                 {RequestParamKeys.GangIDAlias, Constants.CachedServerData_GangBO.GangId}
             }
         };
-        return reqObj;
     }
     public static request GetWeaponsPurchaseRequestObject(int itemID, int discounted)
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -123,13 +115,11 @@ public static class RequestBuilder
                 {RequestParamKeys.IsDiscountedAlias, discounted}
             }
         };
-
-        return reqObj;
     }
 
     public static request GetRefillPurchaseRequestObject(int refillTpye)
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -140,13 +130,11 @@ public static class RequestBuilder
                 {RequestParamKeys.RefillTpyeAlias, refillTpye}
             }
         };
-
-        return reqObj;
     }
 
     public static request GetSyncRequestObject(int energy, int health, int stamina)
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -161,12 +149,11 @@ public static class RequestBuilder
                 
             }
         };
-        return reqObj;
     }
 
     public static request GetMissionStartRequestObject(int energy, int health, int stamina, int opponentGangID)
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -181,7 +168,6 @@ public static class RequestBuilder
                 {RequestParamKeys.OpponentGangIDAlias, opponentGangID}
             }
         };
-        return reqObj;
     }
 
     public static request GetMissionCompleteRequestObject(int energy, int health, int stamina, int killPoints, int xp,
@@ -219,7 +205,7 @@ public static class RequestBuilder
 
 public static request GetLoadLeaderboardRequestObject(int leaderboardType)
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -230,12 +216,11 @@ public static request GetLoadLeaderboardRequestObject(int leaderboardType)
                 {RequestParamKeys.LeaderboardTypeAlias,leaderboardType}
             }
         };
-        return reqObj;
     }
 
     public static request GetInAppVerifyRequestObject(int actionType, string jsonData, string signature, string orderID)
     {
-        request reqObj = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -250,13 +235,11 @@ public static request GetLoadLeaderboardRequestObject(int leaderboardType)
                 {RequestParamKeys.InAppOrderIDAlias,orderID}
             }
         };
-
-        return reqObj;
     }
 
     public static request GetUpdateEquippedSlotsRequestObject(int calltype, string slots)
     {
-        request reqObject = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -269,13 +252,11 @@ public static request GetLoadLeaderboardRequestObject(int leaderboardType)
             }
         };
 
-        return reqObject;
-
     }
 
     public static request GetRegisterGCMRequestObject(string regID)
     {
-        request reqObject = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -286,13 +267,11 @@ public static request GetLoadLeaderboardRequestObject(int leaderboardType)
                 {RequestParamKeys.GCMRegisterationIDAlias,regID}
             }
         };
-
-        return reqObject;
     }
 
     public static request GetNewsRequestObject(int newsID)
     {
-        request reqObject = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -303,13 +282,11 @@ public static request GetLoadLeaderboardRequestObject(int leaderboardType)
                 {RequestParamKeys.NewsIDAlias,newsID}
             }
         };
-
-        return reqObject;
     }
 
     public static request GetDeleteNewsRequestObject(int newsID)
     {
-        request reqObject = new request()
+        return new request()
         {
             call_params = {
                 {RequestParamKeys.BuildTypeAlias, 3},
@@ -320,8 +297,6 @@ public static request GetLoadLeaderboardRequestObject(int leaderboardType)
                 {RequestParamKeys.NewsIDAlias,newsID}
             }
         };
-
-        return reqObject;
     }
 
     public static class RequestParamKeys

@@ -86,8 +86,7 @@ public class SpinnerScript : MonoBehaviour
         items.Add("surprise_run_1");
         items.Add("surprise_out_1");
 
-        CharacterBo c = new CharacterBo(charId, items, CA.getFitnessValue(charId), CA.getStrikeRateValue(charId), CA.getBattingStyle(charId),1);
-        return c;
+        return new CharacterBo(charId, items, CA.getFitnessValue(charId), CA.getStrikeRateValue(charId), CA.getBattingStyle(charId),1);
     }
 
     /// <summary>
@@ -114,8 +113,7 @@ public class SpinnerScript : MonoBehaviour
         addExtraWildCard(items);
         items.Add("surprise_run_1");
         items.Add("surprise_out_1");
-        CharacterBo c = new CharacterBo(charId, items, CA.getFitnessValue(charId), CA.getStrikeRateValue(charId), CA.getBattingStyle(charId),1);
-        return c;
+        return new CharacterBo(charId, items, CA.getFitnessValue(charId), CA.getStrikeRateValue(charId), CA.getBattingStyle(charId),1);
     }
 
 	public void setCharacterProfile(CharacterBo cBo)
@@ -205,22 +203,12 @@ public class SpinnerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Patterns 1 to 3 are checked in turn, and GPC.NO_PATTERN_FOUND means no match. Surprise runs, surprise outs
+    /// Patterns 1 to 3 are checked in turn, and -404 means no match. Surprise runs, surprise outs
     /// and health apply at once. Attack, defense, energy and coin results wait in resultsList until
     /// the animation choice is made.
     /// </summary>
     IEnumerator processResult()
     {
-        string res = "";
-        for (int i = 0; i < 3; i++)
-        {
-            for (int j = 0; j < 5; j++)
-            {
-                res += Result[i, j] + "\t";
-            }
-            res += "\n";
-        }
-
         int[] patResult = new int[3];
         int patCount = 0;
 
@@ -330,9 +318,9 @@ public class SpinnerScript : MonoBehaviour
         int[] p;
         for (int i = 0; i < noOfItemsInPattern; i++)
         {
-            p = pattern.GetValue(i) as int[];
+            p = pattern[i];
 
-            GameObject s = ResultSprites[p[0], p[1]].gameObject;
+            GameObject s = ResultSprites[p[0], p[1]];
 
             resultSpriteList.Add(s);
             LeanTween.cancel(s);
