@@ -147,10 +147,10 @@ public class ConfidenceBarScript : MonoBehaviour {
         setDefenseText(true);
     }
 
-    public void setDefenseText(bool flag)
+    public void setDefenseText(bool showShield)
     {
         txtDefenseVal.text = "+" + defense;
-        defenseShield.SetActive(flag);
+        defenseShield.SetActive(showShield);
     }
 
     private void updateUI()

@@ -10,9 +10,9 @@ public class DummySplashScript : MonoBehaviour
     /// </summary>
     void Start()
     {
-        GM_UIConstants.setUserCash = (obj) => 
+        GM_UIConstants.setUserCash = (coins) => 
         {
-            Constants.setPlayerCoins(obj);
+            Constants.setPlayerCoins(coins);
         };
         GM_UIConstants.getUserCash = () =>
         {

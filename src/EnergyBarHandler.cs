@@ -229,14 +229,14 @@ public class EnergyBarHandler : MonoBehaviour {
 		}
 	}
 	
-	public void setButtonsEnabled(bool flag) {
-		btnPunch.setUseState(flag);
-		btnKick.setUseState(flag);
+	public void setButtonsEnabled(bool isEnabled) {
+		btnPunch.setUseState(isEnabled);
+		btnKick.setUseState(isEnabled);
 		
 		for (int i = 0; i < btnAttackItems.Length; i++) 
 		{
 			if (btnAttackItems[i].gameObject.activeSelf) {
-				btnAttackItems[i].setUseState(flag);
+				btnAttackItems[i].setUseState(isEnabled);
 			}
 		}
 	}
@@ -356,7 +356,7 @@ public class EnergyBarHandler : MonoBehaviour {
 	private void botMoveGreedy() {
 		
 		float energy = energyBarUI.Energy;
-		bool isSpinningEnabled = (energy >= GPC.PunchEnergyConsuption);
+		bool isPunchingEnabled = (energy >= GPC.PunchEnergyConsuption);
 		bool isKickingEnabled = (energy >= GPC.KickEnergyConsuption);
 		bool[] isUsingAttack = new bool[3];
 		
@@ -382,7 +382,7 @@ public class EnergyBarHandler : MonoBehaviour {
 		
 		int noMoveProb = UnityEngine.Random.Range(0, 100);
 		
-		if (isSpinningEnabled) {
+		if (isPunchingEnabled) {
 			data.Add( new DoBotMove(DoBotMove.PUNCH) );
 		}
 		if (isKickingEnabled) {
@@ -455,7 +455,7 @@ public class EnergyBarHandler : MonoBehaviour {
 	private void botMoveIntelligent() {
 		
 		float energy = energyBarUI.Energy;
-		bool isSpinningEnabled = (energy >= GPC.PunchEnergyConsuption);
+		bool isPunchingEnabled = (energy >= GPC.PunchEnergyConsuption);
 		bool isKickingEnabled = (energy >= GPC.KickEnergyConsuption);
 		bool[] isUsingAttack = new bool[3];
 		
@@ -479,7 +479,7 @@ public class EnergyBarHandler : MonoBehaviour {
 		
 		int noMoveProb = UnityEngine.Random.Range(0, 100);
 		
-		if (isSpinningEnabled) {
+		if (isPunchingEnabled) {
 			data.Add( new DoBotMove(DoBotMove.PUNCH) );
 		}
 		if (isKickingEnabled) {
@@ -546,7 +546,7 @@ public class EnergyBarHandler : MonoBehaviour {
 	private void botMoveRandom() {
 		
 		float energy = energyBarUI.Energy;
-		bool isSpinningEnabled = (energy >= GPC.PunchEnergyConsuption);
+		bool isPunchingEnabled = (energy >= GPC.PunchEnergyConsuption);
 		bool isKickingEnabled = (energy >= GPC.KickEnergyConsuption);
 		bool[] isUsingAttack = new bool[3];
 		
@@ -576,7 +576,7 @@ public class EnergyBarHandler : MonoBehaviour {
 		if (noMoveProb < 75) {
 			data.Add( new DoBotMove(DoBotMove.NO_MOVE) );
 		}
-		if (isSpinningEnabled) {
+		if (isPunchingEnabled) {
 			data.Add( new DoBotMove(DoBotMove.PUNCH) );
 		}
 		if (isKickingEnabled) {

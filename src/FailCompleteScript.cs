@@ -79,17 +79,17 @@ public class FailCompleteScript : MonoBehaviour {
         tweenComplete = true;
 
         GM_UIConstants.UserLevelInfo userLevelInfo = GM_UIConstants.getUserLevelInfo();
-        bool shouldShowPromo = true;
+        bool skipPromo = true;
         if(Constants.discountedWeaponInfo != null) {
             // The offer is skipped when the discounted weapon is already unlocked, or when there is
             // no discounted weapon for setItemDetail to show.
-            shouldShowPromo = Constants.getIsItemUnLocked(Constants.discountedWeaponInfo.name);            
+            skipPromo = Constants.getIsItemUnLocked(Constants.discountedWeaponInfo.name);            
         }
 
         // The offer needs every one of these: weapon not owned, offer never shown, gameplay
         // tutorial done, the runtime flag set, and at least three finished matches. It wins over
         // the level-up screen in the same call.
-        if(!shouldShowPromo  &&
+        if(!skipPromo  &&
             !PreferenceManager.getIsPromoShown() &&
 			PreferenceManager.getGameTutorialShowin() && 
             Constants.shouldShowPromoWeapon &&
@@ -466,27 +466,27 @@ public class ItemManager : MonoBehaviour
     /// Substring match checked in this order, so an id that contains more than one type name gets
     /// the first one matched. Example: "attack_1" is attack.
     /// </summary>
-    private GPC.ItemType getItemType(string name)    {
+    private GPC.ItemType getItemType(string id)    {
 
-		if(name.Contains(GPC.ItemType.attack.ToString()))	{
+		if(id.Contains(GPC.ItemType.attack.ToString()))	{
             return GPC.ItemType.attack;
         }
-		else if(name.Contains(GPC.ItemType.defense.ToString())) {
+		else if(id.Contains(GPC.ItemType.defense.ToString())) {
             return GPC.ItemType.defense;
         }
-        else if(name.Contains(GPC.ItemType.health.ToString())) {
+        else if(id.Contains(GPC.ItemType.health.ToString())) {
             return GPC.ItemType.health;
         }
-        else if(name.Contains(GPC.ItemType.energy.ToString())) {
+        else if(id.Contains(GPC.ItemType.energy.ToString())) {
             return GPC.ItemType.energy;
         }
-        else if(name.Contains(GPC.ItemType.coin.ToString())) {
+        else if(id.Contains(GPC.ItemType.coin.ToString())) {
             return GPC.ItemType.coin;
         }
-        else if(name.Contains(GPC.ItemType.surprise_run.ToString())) {
+        else if(id.Contains(GPC.ItemType.surprise_run.ToString())) {
             return GPC.ItemType.surprise_run;
         }
-        else if(name.Contains(GPC.ItemType.surprise_out.ToString())) {
+        else if(id.Contains(GPC.ItemType.surprise_out.ToString())) {
             return GPC.ItemType.surprise_out;
         }
 
@@ -742,15 +742,15 @@ public class OneTimeOfferScript : MonoBehaviour {
 
     private void OnPromoItemPurchased(WeaponInfo itemInfo) {
 		int slot = 1; // default buy in the first slot
-		int tmpItemId = (int)itemInfo.id;
+		int lowestItemId = (int)itemInfo.id;
 
 		foreach (slotsBo data in Constants.CachedServerData_Slots) 	{
 			// Keeps the lowest item id found in an equipped slot from 1 to 4 and takes that slot;
 			// slot 1 is used when no such slot holds a lower id. Example: slots {2: id 40, 3: id
 			// 12} with a bought id of 50 give slot 3.
-			if (data.slot != -1 && data.itemId < tmpItemId && data.slot >= 1 && data.slot <= 4) 	{
+			if (data.slot != -1 && data.itemId < lowestItemId && data.slot >= 1 && data.slot <= 4) 	{
 				slot = data.slot;
-				tmpItemId = data.itemId;
+				lowestItemId = data.itemId;
 			}
 		}
 

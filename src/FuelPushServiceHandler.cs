@@ -37,9 +37,9 @@ public class FuelPushServiceHandler : MonoBehaviour {
 			remainingTime = -2;
 		}
 
-		int frnzThreshold = (int)Constants.DailyTimer;
-		if(frnzThreshold <= 0){
-			frnzThreshold = -2;
+		int dailyThreshold = (int)Constants.DailyTimer;
+		if(dailyThreshold <= 0){
+			dailyThreshold = -2;
 		}
 
 		int weeklyThreshold = (int)Constants.WeeklyTimer;
@@ -57,7 +57,7 @@ public class FuelPushServiceHandler : MonoBehaviour {
 				using( AndroidJavaClass cls_pushService = new AndroidJavaClass("com.velmevo.PushManager.MainActivity") ) {
 					// Arguments go positionally in this order; 172800 is passed fixed, alongside the
 					// per-timer thresholds.
-					cls_pushService.CallStatic("appExit", timeToNotify, 172800, remainingTime, frnzThreshold, weeklyThreshold, monthlyThreshhold);
+					cls_pushService.CallStatic("appExit", timeToNotify, 172800, remainingTime, dailyThreshold, weeklyThreshold, monthlyThreshhold);
 				}
 			}
 		}

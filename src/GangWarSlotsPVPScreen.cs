@@ -117,26 +117,26 @@ public class GangWarSlotsPVPScreen : GM_UIView
 	}
 
 	/// <summary>
-	/// Show the specified fighters and t_Users.
+	/// Show the specified fighters and totalUsers.
 	/// </summary>
 	/// <param name="fighters">Fighters.</param>
-	/// <param name="t_Users">T users.</param>
-		public void Show(List<fightersBo> fighters, int t_Users)
+	/// <param name="totalUsers">Total users.</param>
+		public void Show(List<fightersBo> fighters, int totalUsers)
 		{
-		// The count shown is t_Users, which may differ from the number of rows listed.
-		participants.text = t_Users.ToString() + " PARTICIPANTS" ;
+		// The count shown is totalUsers, which may differ from the number of rows listed.
+		participants.text = totalUsers.ToString() + " PARTICIPANTS" ;
 				StartCoroutine(AddSomeItemsAuto(fighters));
 				base.Show();
 		}
 
 	/// <summary>
-	/// Show the specified fighters and t_Users
+	/// Show the specified fighters and totalUsers
 	/// </summary>
 	/// <param name="fighters">Fighters.</param>
-	/// <param name="t_Users">T users.</param>
-	public void ShowFB(List<gangBO> fighters, int t_Users)
+	/// <param name="totalUsers">Total users.</param>
+	public void ShowFB(List<gangBO> fighters, int totalUsers)
 	{
-		participants.text = t_Users.ToString() + " PARTICIPANTS" ;
+		participants.text = totalUsers.ToString() + " PARTICIPANTS" ;
 		StartCoroutine(AddSomeItemsAutoFB(fighters));
 		base.Show();
 	}

@@ -118,12 +118,12 @@ public class GangWarSlotsStoreItemsController : MonoBehaviour
 		// than left showing stale items.
 		for (int i = 0; i < countToShow; i ++)
 		{
-			int t_itemMin = itemMin + i;
-			if (t_itemMin < items.Length)
+			int itemIndex = itemMin + i;
+			if (itemIndex < items.Length)
 			{
 				// The "Country Flag" item is hidden while the gang has no country (CountryID 0);
 				// its slot stays empty rather than the later items moving up.
-				if (items[t_itemMin].optionalName.Equals("Country Flag") && Constants.CachedServerData_GangBO.CountryID==0)
+				if (items[itemIndex].optionalName.Equals("Country Flag") && Constants.CachedServerData_GangBO.CountryID==0)
 				{
 					itemsUI[i].gameObject.SetActive(false);
 					continue;
@@ -131,7 +131,7 @@ public class GangWarSlotsStoreItemsController : MonoBehaviour
 				else
 				{
 					itemsUI[i].gameObject.SetActive(true);
-					itemsUI[i].SetupItem(items[t_itemMin]);
+					itemsUI[i].SetupItem(items[itemIndex]);
 				}
 			}
 			else

@@ -25,7 +25,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 	// health
 	[SerializeField] GM_UIHealthSuggestionScreenController healthRefillSuggestion;
 	
-	FBRootObject obj;
+	FBRootObject fbUser;
 	bool fightersListLoaded;
 	bool FBfightersListLoaded;
 	int leaderboardStatus;
@@ -53,7 +53,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 			return StaminaManager.StaminaPercentage;
 		};
 		
-		GM_UIConstants.setUserCash = (obj) => Constants.setPlayerCoins(obj);
+		GM_UIConstants.setUserCash = (coins) => Constants.setPlayerCoins(coins);
 		GM_UIConstants.getUserCash = ()=> Constants.getPlayerCoins();
 		GM_UIConstants.getUserLevelInfo = ()=> 
 		{
@@ -353,7 +353,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 			else
 			{
 				GM_UILoadingScreenController.ShowLoadingScreen();
-				ServerCallHandler.GetFightersList(this, (code, message, list, t_Users)=>
+				ServerCallHandler.GetFightersList(this, (code, message, list, totalUsers)=>
 				{
 					switch(code)
 					{
@@ -361,7 +361,7 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 						ServerCallHandler.PrintMessageInLog("Fighters list Success: " + message);
 						pvpScreen.gameObject.SetActive(true);
 						GAEventLogger.AppendAndLogEvent(ref GAEventLogger.MainGameFlow, "FightOnlineScreen");
-						pvpScreen.Show(list, t_Users);
+						pvpScreen.Show(list, totalUsers);
 						PushBackButtonEventForScreen(()=>
 						{
 							pvpScreen.Hide();
@@ -417,9 +417,9 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 			else
 			{
 				GM_UILoadingScreenController.ShowLoadingScreen();
-				// obj must have been filled by OnPlayWithFBFriendsButtonPressed first; only that
+				// fbUser must have been filled by OnPlayWithFBFriendsButtonPressed first; only that
 				// path sets it.
-				ServerCallHandler.GetFBFightersList(this, obj.friends.data, (code, message, list, t_Users)=>
+				ServerCallHandler.GetFBFightersList(this, fbUser.friends.data, (code, message, list, totalUsers)=>
 				{
 					switch(code)
 					{
@@ -429,16 +429,16 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 						GAEventLogger.AppendAndLogEvent(ref GAEventLogger.MainGameFlow, "FightFBFriendsScreen");
 						// Friends who can be invited are added as gangs with GangId 0 and their
 						// invite token, after the server list.
-						foreach(Datum2 device in obj.invitable_friends.data)
+						foreach(Datum2 friend in fbUser.invitable_friends.data)
 						{
 							gangBO gang = new gangBO();
 							gang.GangId = 0;
-							gang.name = device.first_name;
-							gang.pictureUrl = device.picture.data.url;
-							gang.FBInviteToken = device.id;
+							gang.name = friend.first_name;
+							gang.pictureUrl = friend.picture.data.url;
+							gang.FBInviteToken = friend.id;
 							list.Add(gang);
 						}
-						pvFBScreen.ShowFB(list, t_Users);
+						pvFBScreen.ShowFB(list, totalUsers);
 						PushBackButtonEventForScreen(()=>
 						{
 							pvFBScreen.Hide();
@@ -484,8 +484,8 @@ public class GangWarSlotsUIRoot : GM_UIRootController
 				GM_UIErrorScreenController.ShowErrorScreen("Could not reach your friends", OnPlayWithFBFriendsButtonPressed);
 				return;
 			}
-			obj = ServerConstants.GetValueFromJSON<FBRootObject>(data);
-			Constants.FBusername = obj.first_name;
+			fbUser = ServerConstants.GetValueFromJSON<FBRootObject>(data);
+			Constants.FBusername = fbUser.first_name;
 			PlayWithFBFriends();
 		});
 	}

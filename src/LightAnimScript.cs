@@ -161,9 +161,9 @@ public class LightAnimScript : MonoBehaviour
 	}
 
 	
-	private void setLightOn(tk2dSprite sprite, bool flag)
+	private void setLightOn(tk2dSprite sprite, bool isOn)
 	{
-		sprite.spriteId = (flag ? LIGHT_ON_ID : LIGHT_OFF_ID);
+		sprite.spriteId = (isOn ? LIGHT_ON_ID : LIGHT_OFF_ID);
 	}
 	
 	

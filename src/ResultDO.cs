@@ -7,17 +7,17 @@ public class ResultDO{
 	private int payLine;
 
 	/// <summary>
-	/// c is the pay line count that SlotItemDO indexes with, where three matches maps to array slot
-	/// 0.
+	/// pPayLine is the pay line count that SlotItemDO indexes with, where three matches maps to array
+	/// slot 0.
 	/// </summary>
-	public ResultDO(SlotItemDO pItem, int c){
+	public ResultDO(SlotItemDO pItem, int pPayLine){
 		this.item = pItem;
-		this.payLine = c;
+		this.payLine = pPayLine;
 	}
 
-	public void setResult(SlotItemDO pItem, int c){
+	public void setResult(SlotItemDO pItem, int pPayLine){
 		this.item = pItem;
-		this.payLine = c;
+		this.payLine = pPayLine;
 	}
 	public void printResult(){
 		Debug.Log("Item id : "+ item.itemId+ "\tCount : "+ payLine);

@@ -29,7 +29,7 @@ public class SlotsGameplayScript : MonoBehaviour {
     float NEXT_SCREEN_DELAY = 3f;
 
     public TextMesh bowlCountText;
-    GPC.User uKilled;
+    GPC.User winner;
 
     void Awake() {
         // The tutorial flag is false while the tutorial is still to be shown, so this branch is
@@ -113,7 +113,7 @@ public class SlotsGameplayScript : MonoBehaviour {
             }
             GPC.isGameOver = true;
             btnSpin.collider.enabled = false;
-            uKilled = userKilled == GPC.User.Local ? GPC.User.Opponent : GPC.User.Local;
+            winner = userKilled == GPC.User.Local ? GPC.User.Opponent : GPC.User.Local;
             if (!PreferenceManager.getGameTutorialShowin())
             {
                 Invoke("showTutorialComplete", 2.5f);
@@ -129,7 +129,7 @@ public class SlotsGameplayScript : MonoBehaviour {
 
     public void showNextScreen() {
         GM_UILoadingScreenController.ShowLoadingScreen("Saving");
-        setValues(uKilled);
+        setValues(winner);
     }
 
     /// <summary>
@@ -211,12 +211,12 @@ public class SlotsGameplayScript : MonoBehaviour {
     /// On failure the error screen retries this same call with the same result, so each retry
     /// resends the full completion.
     /// </summary>
-    public void setValues(GPC.User userKilled) {
+    public void setValues(GPC.User userWon) {
         if (!PreferenceManager.getGameTutorialShowin()) {
             GAEventLogger.AppendAndLogEvent(ref GAEventLogger.GameplayTutorialFlow, "TutorialCompleteCallSent");
         }
 
-        bool isWin = userKilled == GPC.User.Local;
+        bool isWin = userWon == GPC.User.Local;
         int replenishEnergy = 0;
         int replenishStamina = 0;
         // Only a win replenishes health, by one.
@@ -233,7 +233,7 @@ public class SlotsGameplayScript : MonoBehaviour {
                     GAEventLogger.AppendAndLogEvent(ref GAEventLogger.GameplayTutorialFlow, "TutorialCompleteCallReceiveSuccess");
                     GAEventLogger.AppendAndLogEvent(ref GAEventLogger.MainGameFlow, "CallReciveSuccess");
                     GAEventLogger.AppendAndLogEvent(ref GAEventLogger.EquipWeaponTutorialFlow, "CallReciveSuccess", "EquipWeaponsDialogue");
-                    failComplete.showFailComplete (userKilled);
+                    failComplete.showFailComplete (userWon);
                     break;
 
                 default:
@@ -241,7 +241,7 @@ public class SlotsGameplayScript : MonoBehaviour {
                     GAEventLogger.AppendAndLogEvent(ref GAEventLogger.EquipWeaponTutorialFlow, "CallReceiveFail", "EquipWeaponsDialogue");
                     ServerCallHandler.PrintMessageInLog("Network error: " + message);
                     GM_UIErrorScreenController.ShowErrorScreen(message, false, () => {
-                        setValues(userKilled);
+                        setValues(userWon);
                     });
 
                     GAEventLogger.AppendAndLogEvent(ref GAEventLogger.GameplayTutorialFlow, "CallReceiveFail");
@@ -253,8 +253,8 @@ public class SlotsGameplayScript : MonoBehaviour {
     public void updateStats() {
         GM_UITopBarController.getHealthPercentage = ()=>HealthManager.HealthPercentage;
         GM_UITopBarController.getStaminaPercentage = ()=>StaminaManager.StaminaPercentage;
-        GM_UIConstants.setUserCash = (obj) => {
-            Constants.setPlayerCoins (obj);
+        GM_UIConstants.setUserCash = (coins) => {
+            Constants.setPlayerCoins (coins);
         };
         GM_UIConstants.getUserCash = () => { return Constants.getPlayerCoins (); };
         GM_UIConstants.getUserLevelInfo = () => {
@@ -304,7 +304,7 @@ public class SlotsGameplayScript : MonoBehaviour {
                 if (GPC.isDebugMode)  {
                     Invoke("showDebugComplete", 2f);
                 } else {
-                    uKilled = getResult(playerSpinner.TotalScore, opponenetSpinner.TotalScore);
+                    winner = getResult(playerSpinner.TotalScore, opponenetSpinner.TotalScore);
                     if (!PreferenceManager.getGameTutorialShowin()) {
                         Invoke("showTutorialComplete", 2.5f);
                     } else {

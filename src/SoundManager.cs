@@ -20,7 +20,7 @@ public class SoundManager : MonoBehaviour {
         Transform go = attackSounds.transform.FindChild(key);
         if (go != null)
         {
-            StartCoroutine(pSound(go.audio, delay));
+            StartCoroutine(playAfterDelay(go.audio, delay));
         }
         stopNormalSound("running", 0);
     }
@@ -31,7 +31,7 @@ public class SoundManager : MonoBehaviour {
         Transform go = transform.FindChild(key);
         if (go != null)
         {
-            StartCoroutine(pSound(go.audio, delay));
+            StartCoroutine(playAfterDelay(go.audio, delay));
         }
     }
 
@@ -44,7 +44,7 @@ public class SoundManager : MonoBehaviour {
         }
     }
 
-    private IEnumerator pSound(AudioSource audio, float delay)
+    private IEnumerator playAfterDelay(AudioSource audio, float delay)
     {
         yield return new WaitForSeconds(delay);
         Methods.playSound(audio);

@@ -72,10 +72,10 @@ public class SpinnerScript : MonoBehaviour
     /// surprise_run_1 and surprise_out_1. Duplicates are kept, and an empty slot list still yields
     /// four or five items.
     /// </summary>
-    private CharacterBo createCharacterBo(string charId, List<slotsBo> CachedServerData_Slots)
+    private CharacterBo createCharacterBo(string charId, List<slotsBo> slotList)
     {
         List<string> items = new List<string>();
-        foreach (slotsBo slot in CachedServerData_Slots)
+        foreach (slotsBo slot in slotList)
         {
             items.Add(slot.Itemname);
         }
@@ -93,9 +93,9 @@ public class SpinnerScript : MonoBehaviour
     /// Only the local player gets wildcard_3, and only when Opponent_Gang_ID is exactly -1 and
     /// is2ndWin is false.
     /// </summary>
-    private void addExtraWildCard(List<string> tempItemList)
+    private void addExtraWildCard(List<string> items)
     {
-        if (!GPC.isOpponent(this) && Constants.Opponent_Gang_ID == -1 && !PreferenceManager.is2ndWin) tempItemList.Add("wildcard_3");
+        if (!GPC.isOpponent(this) && Constants.Opponent_Gang_ID == -1 && !PreferenceManager.is2ndWin) items.Add("wildcard_3");
     }
 
     /// <summary>
@@ -291,9 +291,9 @@ public class SpinnerScript : MonoBehaviour
                     character.playAnimation(GPC.CAnim.Tip, isLocal);
         }
         // Queued results are applied only after all pattern animations have run.
-        foreach (ResultDO dd in resultsList)
+        foreach (ResultDO queuedResult in resultsList)
         {
-            performOperationOnResult(dd);
+            performOperationOnResult(queuedResult);
         }
         
 		if(OnResultPerformed!=null)
@@ -439,19 +439,19 @@ public class SpinnerScript : MonoBehaviour
                 break;
 
             case GPC.ItemType.surprise_run:
-				 float dat = res.getItem().getUsageValue(res.getPlayLine());
+				 float surpriseRuns = res.getItem().getUsageValue(res.getPlayLine());
                 // Surprise runs go straight to totalScore and skip
                 // CA.applyPlayerAttributesOnScore.
-                updateTotalScoreAndUi((int)dat);
+                updateTotalScoreAndUi((int)surpriseRuns);
                 Debug.Log(currentUser + " Total After Surprise Runs " + totalScore);
                 break;
 
             case GPC.ItemType.surprise_out:
                 Debug.Log(opponentSpinner.currentUser+" Total Before Surprise OUT!! " + opponentSpinner.totalScore);
-                float datt = res.getItem().getUsageValue(res.getPlayLine());
+                float surpriseOuts = res.getItem().getUsageValue(res.getPlayLine());
                 // This is subtracted from the opponent's total, which is clamped at zero.
-                opponentSpinner.updateTotalScoreAndUi(-(int)datt);
-                Debug.Log("SOut Val : " + datt);
+                opponentSpinner.updateTotalScoreAndUi(-(int)surpriseOuts);
+                Debug.Log("SOut Val : " + surpriseOuts);
                 Debug.Log(opponentSpinner.currentUser+" Total After Surprise OUT!! " + opponentSpinner.totalScore);
                 opponentSpinner.characterBo.processConfidence(10, false);
                 opponentSpinner.playerConfidenceBar.setConfidence(opponentSpinner.characterBo.Confidence);
@@ -462,7 +462,7 @@ public class SpinnerScript : MonoBehaviour
                 break;
 
             case GPC.ItemType.coin:
-                float qq = res.getItem().getUsageValue(res.getPlayLine());
+                float coinValue = res.getItem().getUsageValue(res.getPlayLine());
                 break;
 
             default:
@@ -473,8 +473,8 @@ public class SpinnerScript : MonoBehaviour
     public void applyPlayerAttributesOnResult()
     {
         // Runs and damage for this turn go through CA before being added to the total.
-        int tempVal = CA.applyPlayerAttributesOnScore(this, characterBo, currentTurnScore, currentTurnDamage);
-        totalScore += tempVal;
+        int adjustedTurnScore = CA.applyPlayerAttributesOnScore(this, characterBo, currentTurnScore, currentTurnDamage);
+        totalScore += adjustedTurnScore;
 
         setScoreUi();
     }
@@ -561,17 +561,17 @@ public class SpinnerScript : MonoBehaviour
             }
             return;
         }
-        int r = 0;
-        int ii = txtScore.Length - 1;
+        int digit = 0;
+        int slotIndex = txtScore.Length - 1;
         while (tempScore != 0)
         {
-            r = tempScore % 10;
+            digit = tempScore % 10;
             tempScore /= 10;
-            txtScore[ii--].text = r.ToString();
+            txtScore[slotIndex--].text = digit.ToString();
         }
-        while (ii >= 0)
+        while (slotIndex >= 0)
         {
-            txtScore[ii--].text = "0";
+            txtScore[slotIndex--].text = "0";
         }
     }
 

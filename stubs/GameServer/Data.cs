@@ -45,8 +45,8 @@ namespace GameServerStandIn
         {
             int[] attack = { 100, 120, 140, 160, 200, 300, 250, 500 };
             for (int i = 0; i < attack.Length; i++) Add(1 + i, "attack_" + (i + 1), attack[i], i == 5 ? 40 : 0);
-            int[] other = { 100, 120, 150, 250 };
-            for (int i = 0; i < other.Length; i++) Add(11 + i, "defense_" + (i + 1), other[i], 0);
+            int[] defense = { 100, 120, 150, 250 };
+            for (int i = 0; i < defense.Length; i++) Add(11 + i, "defense_" + (i + 1), defense[i], 0);
             int[] health = { 100, 120, 150, 250 };
             for (int i = 0; i < health.Length; i++) Add(21 + i, "health_" + (i + 1), health[i], 0);
             int[] chars = { 0, 300, 450, 600, 800, 1000, 1200 };

@@ -39,9 +39,9 @@ namespace Newtonsoft.Json.Utilities {
 				}
 				else {
 					// double check locking
-					TValue value2;
-					if (_store.TryGetValue(key, out value2)) {
-						return value2;
+					TValue checkValue;
+					if (_store.TryGetValue(key, out checkValue)) {
+						return checkValue;
 					}
 					Dictionary<TKey, TValue> dictionary = new Dictionary<TKey, TValue>(_store);
 					dictionary[key] = value;
