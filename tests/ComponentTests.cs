@@ -5,7 +5,7 @@ using Xunit;
 using static SceneKit;
 
 /// <summary>
-/// Job 20: the components no line of the game calls, each in a scene of its own on the frame loop.
+/// The components no line of the game calls, each in a scene of its own on the frame loop.
 /// </summary>
 public class ComponentTests : IDisposable
 {

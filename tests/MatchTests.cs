@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 to 12: from Play to the end of a match.
+/// From Play to the end of a match.
 /// </summary>
 public class MatchTests : IDisposable
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 5, 13 and 19: the launch, the main menu and its screens, back keys and app events.
+/// The launch, the main menu and its screens, back keys and app events.
 /// </summary>
 public class MenuTests : IDisposable
 {

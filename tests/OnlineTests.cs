@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 14 to 18: what players share through the server and the social network.
+/// What players share through the server and the social network.
 /// </summary>
 public class OnlineTests : IDisposable
 {

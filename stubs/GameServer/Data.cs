@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace GameServerStandIn
 {
-    // Reply classes: field names are the JSON names of the protocol (notes/contract.md).
+    // Reply classes: field names are the JSON names of the protocol.
     internal class gangBO
     {
         public int GangId; public string name; public int CountryID; public int Level; public int selectedchracterId;
